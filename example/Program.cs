@@ -30,6 +30,9 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
             case "click":
                 if (!Engine.Click(words[1])) Console.WriteLine("No active button " + words[1]);
                 break;
+            case "hit":
+                if (!Engine.Hit(words[1], words[2])) Console.WriteLine("No hit: no active " + words[1] + " or nothing tagged " + words[2]);
+                break;
             case "show":
                 Show();
                 break;

@@ -11,7 +11,7 @@ public static class Scenes
         Engine.scenes.Clear();
         Engine.scenes.Add(("Splash", () => Add<gotonext>("gotonext")));
         Engine.scenes.Add(("Menu", Menu));
-        Engine.scenes.Add(("Game", () => { }));
+        Engine.scenes.Add(("Game", Game));
         for (int i = 1; i <= 3; i++) Engine.scenes.Add(("HowToPlay" + i, HowToPlay));
     }
 
@@ -41,6 +41,69 @@ public static class Scenes
         m.t = Textures();
         m.audio1 = new GameObject("audio1");
         Ring();
+    }
+
+    static void Game()
+    {
+        var g = Add<gameController>("game");
+        var colours = new[] { new Color(1f, 0f, 0f), new Color(1f, 0.5f, 0f), new Color(1f, 1f, 0f),
+            new Color(0f, 1f, 0f), new Color(0f, 1f, 1f), new Color(0f, 0f, 1f),
+            new Color(0.5f, 0f, 1f), new Color(1f, 0f, 1f), new Color(1f, 0.5f, 0.5f) };
+        g.clrcir = colours.Select((c, i) => Piece("clrcir" + i, "Untagged", c)).ToArray();
+        g.black_part = Piece("black_part", "black", new Color(0f, 0f, 0f));
+        g.white_part = Piece("white_part", "white", new Color(1f, 1f, 1f));
+        g.replay_black = Replay("replay_black");
+        g.replay_blue = Replay("replay_blue");
+        g.replay_3 = Replay("replay_3");
+        g.dark = Dark();
+        g.t = Textures();
+        g.audio = new GameObject("audio");
+        g.audio1 = new GameObject("audio1");
+        g.nice = new GameObject("nice");
+        g.score = Add<Text>("score");
+        g.bestscore = Add<Text>("bestscore");
+        g.repul = Off(Add<Text>("repul"));
+        g.dbs = Off(Add<Text>("dbs"));
+        g.t1 = Add<Text>("t1");
+        g.t2 = Add<Text>("t2");
+        g.blacks = Add<Text>("blacks");
+        g.whites = Add<Text>("whites");
+        g.continuetext = Off(Add<Text>("continuetext"));
+        g.countdown = Off(Add<Text>("countdown"));
+        g.contigameover = Add<Text>("contigameover");
+        g.xnum = Add<Text>("xnum");
+        g.xnum1 = Add<Text>("xnum1");
+        g.restrt = Off(Add<Button>("restrt"));
+        var ring = Ring();
+        ring.c1.AddComponent<blackorb>().white = ring.c2;
+        ring.c2.AddComponent<whiteorb>().black = ring.c1;
+        Shape();
+        for (int i = 0; i < 3; i++) Add<particle>("particle").transform.localPosition = new Vector3(i - 1f, i - 1f, 0f);
+    }
+
+    /// <summary>A prefab that grows out of the centre: a coloured circle, or a black or white piece.</summary>
+    static GameObject Piece(string name, string tag, Color colour)
+    {
+        var piece = Engine.Prefab(name);
+        piece.tag = tag;
+        piece.transform.localScale = new Vector3(0.05f, 0.05f, 1f);
+        piece.AddComponent<gc_control>();
+        piece.AddComponent<SpriteRenderer>().color = colour;
+        piece.AddComponent<Collider2D>();
+        return piece;
+    }
+
+    static GameObject Replay(string name)
+    {
+        var replay = Engine.Prefab(name);
+        replay.AddComponent<Bounce_backtoMin>();
+        return replay;
+    }
+
+    static T Off<T>(T component) where T : Component
+    {
+        component.gameObject.SetActive(false);
+        return component;
     }
 
     static void HowToPlay()

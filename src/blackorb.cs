@@ -131,11 +131,11 @@ public class blackorb : MonoBehaviour
         // Replaces the salt list with five entries. Saves made after this store indexes 0 to 4 and
         // must be read back against this same list.
         EncryptedPlayerPrefs.keys = new string[5];
-        EncryptedPlayerPrefs.keys[0] = "SALT_PLACEHOLDER_1";
-        EncryptedPlayerPrefs.keys[1] = "SALT_PLACEHOLDER_2";
-        EncryptedPlayerPrefs.keys[2] = "SALT_PLACEHOLDER_3";
-        EncryptedPlayerPrefs.keys[3] = "SALT_PLACEHOLDER_4";
-        EncryptedPlayerPrefs.keys[4] = "SALT_PLACEHOLDER_5";
+        EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_1";
+        EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_2";
+        EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_3";
+        EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_4";
+        EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_5";
     }
 	
 	// Update is called once per frame

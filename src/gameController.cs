@@ -189,7 +189,7 @@ public class gameController : MonoBehaviour {
 			GoogleAnalyticsV3.instance.LogScreen("Game");
 		}
 
-		EncryptedPlayerPrefs.keys = new string[]{"KEY_PLACEHOLDER_A", "KEY_PLACEHOLDER_B", "KEY_PLACEHOLDER_C", "KEY_PLACEHOLDER_D", "KEY_PLACEHOLDER_E"};
+		EncryptedPlayerPrefs.keys = new string[]{"KEY_PLACEHOLDER_1", "KEY_PLACEHOLDER_2", "KEY_PLACEHOLDER_3", "KEY_PLACEHOLDER_4", "KEY_PLACEHOLDER_5"};
 		//randomly changing background for this level
 		dark.GetComponent<RawImage>().texture=t[Random.Range(0,11)];
 		// Cleared on every load; Update sets it again once the game is over.
