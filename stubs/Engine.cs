@@ -31,8 +31,8 @@ namespace UnityEngine
         /// <summary>Forgets the run: scene, input, prefs and services. Random is seeded for a repeatable run.</summary>
         public static void Reset(int seed)
         {
-            objects.Clear(); toDestroy.Clear(); coroutines.Clear(); clicks.Clear(); hits.Clear();
-            pendingLevel = null; endOfFrame = null; quit = false;
+            DropScene();
+            endOfFrame = null; quit = false;
             keys.Clear(); lastKeys.Clear(); heldKeys.Clear(); touches = new Touch[0]; heldTouches = new Vector2[0];
             PlayerPrefs.values.Clear();
             Social.Reset();
@@ -56,11 +56,17 @@ namespace UnityEngine
         /// <summary>Drops the loaded scene's objects and builds the scene at that index.</summary>
         public static void Load(int index)
         {
+            DropScene();
+            Application.loadedLevel = index;
+            scenes[index].build();
+        }
+
+        /// <summary>Destroys the scene's objects and forgets what was pending for them.</summary>
+        static void DropScene()
+        {
             foreach (var go in objects) go.destroyed = true;
             objects.Clear(); toDestroy.Clear(); coroutines.Clear(); clicks.Clear(); hits.Clear();
             pendingLevel = null;
-            Application.loadedLevel = index;
-            scenes[index].build();
         }
 
         /// <summary>These keys are held from the next frame on.</summary>
