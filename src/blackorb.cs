@@ -49,8 +49,9 @@ public class blackorb : MonoBehaviour
         
         public static bool CheckEncryption(string key, string type, string value){
 
-            // An absent index reads as 0.
+            // An absent index reads as 0, and one outside keys fails the check.
             int usedKeyIndex        = PlayerPrefs.GetInt(key + "_used_key");
+            if(usedKeyIndex < 0 || usedKeyIndex >= keys.Length){return false;}
             string usedKey            = keys[usedKeyIndex];
             string checkEncrypted    = Md5(type + "_" + privateKey + "_" + usedKey + "_" + value);
             

@@ -16,6 +16,8 @@ public class circle_Control : MonoBehaviour
     void Start()
     {
         save = 0f;
+        left = new Rect(0, 0, Screen.width/2, Screen.height);
+        right = new Rect(Screen.width/2, 0, Screen.width, Screen.height);
     }
     /// <summary>
     /// Starting angle on z, in degrees.
@@ -24,11 +26,11 @@ public class circle_Control : MonoBehaviour
     float speed = 0.8f;
     bool q = true, w = true;
     /// <summary>
-    /// Field initializers read the screen size once, when the component is created. A later
-    /// resolution change does not move the split.
+    /// Start reads the screen size once, as the engine allows no such call while the component
+    /// is created. A later resolution change does not move the split.
     /// </summary>
-    Rect left = new Rect(0, 0, Screen.width/2, Screen.height);
-    Rect right = new Rect(Screen.width/2, 0, Screen.width, Screen.height);
+    Rect left;
+    Rect right;
     void Update()
     {
         // Scenes 3, 4 and 5 steer without looking at gameover, scene 2 stops steering after game

@@ -60,15 +60,15 @@ public class gameController : MonoBehaviour {
 			// Picks one of the keys at random and stores its index next to the hash. Reading back
 			// needs the same keys array order, since CheckEncryption looks the key up by that
 			// stored index.
-			int rnd = (int)Mathf.Floor(UnityEngine.Random.value * keys.Length); string creationKey = keys[rnd];
+			int rnd = Mathf.Min((int)Mathf.Floor(UnityEngine.Random.value * keys.Length), keys.Length - 1); string creationKey = keys[rnd];
 			string encryptionCheck = Md5 (type + "_" + privateKey + "_" + creationKey + "_" + value); 
 			PlayerPrefs.SetString (key + "_encryption_check", encryptionCheck);
 			PlayerPrefs.SetInt (key + "_used_key", rnd); 
 		} 
 		public static bool CheckEncryption (string key, string type, string value) {
 			// With no stored index GetInt returns 0, so keys[0] is used. A missing hash entry
-			// still fails the check on the next line.
-			int savedKey = PlayerPrefs.GetInt (key + "_used_key"); string creationKey = keys [savedKey]; string encryptionCheck = Md5 (type + "_" + privateKey + "_" + creationKey + "_" + value);
+			// still fails the check on the next line. An index outside keys fails at once.
+			int savedKey = PlayerPrefs.GetInt (key + "_used_key"); if (savedKey < 0 || savedKey >= keys.Length) { return false; } string creationKey = keys [savedKey]; string encryptionCheck = Md5 (type + "_" + privateKey + "_" + creationKey + "_" + value);
 			if (!PlayerPrefs.HasKey (key + "_encryption_check")) { return false; }
 			string savedEncryptionCheck = PlayerPrefs.GetString (key + "_encryption_check");		
 			return savedEncryptionCheck == encryptionCheck;
@@ -244,6 +244,7 @@ public class gameController : MonoBehaviour {
 		//if contiCount is one, no continue has been used yet - initialize current score as zero - new game
 		if (PlayerPrefs.GetInt ("contiCount") == 1) {
 			gameController.EncryptedPlayerPrefs.SetInt ("currScore", 0);
+			gameController.EncryptedPlayerPrefs.SetInt ("prvScore", 0);
 		} else {
 			//otherwise, new game starts at the point of the score where you started last
 			gameController.EncryptedPlayerPrefs.SetInt ("currScore", PlayerPrefs.GetInt ("scoregoeson"));

@@ -151,7 +151,7 @@ public class gameover : MonoBehaviour
         public static void SaveEncryption(string key, string type, string value){
             // The index is stored with the hash so CheckEncryption can rebuild it with the same
             // key entry.
-            int randomNumber = (int)Mathf.Floor(Random.value*keys.Length);
+            int randomNumber = Mathf.Min((int)Mathf.Floor(Random.value*keys.Length), keys.Length - 1);
             string plainKey = keys[randomNumber];
             string encryption = Md5(type+"_"+privateKey+"_"+plainKey+"_"+value);
             PlayerPrefs.SetString(key+"_encryption_check",encryption);
@@ -159,7 +159,11 @@ public class gameover : MonoBehaviour
         }
         public static bool CheckEncryption(string key, string type, string value){
             // A missing index reads as 0, and the HasKey test below then rejects the value anyway.
+            // An index outside keys fails at once.
             int randomNumber = PlayerPrefs.GetInt(key+"_used_key");
+            if(randomNumber < 0 || randomNumber >= keys.Length){
+                return false;
+            }
             string plainKey = keys[randomNumber];
             string encryption = Md5(type+"_"+privateKey+"_"+plainKey+"_"+value);
             if(!PlayerPrefs.HasKey(key+"_encryption_check")){

@@ -174,7 +174,7 @@ public class menuController : MonoBehaviour
         public static void SaveEncryption(string key, string type, string value){
             // The index is stored with the hash so CheckEncryption can rebuild it with the same
             // key entry.
-            int randomNumber = (int)Mathf.Floor(Random.value*keys.Length);
+            int randomNumber = Mathf.Min((int)Mathf.Floor(Random.value*keys.Length), keys.Length - 1);
             string plainKey = keys[randomNumber];
             string encryption = Md5(type+"_"+privateKey+"_"+plainKey+"_"+value);
             PlayerPrefs.SetString(key+"_encryption_check",encryption);
@@ -182,6 +182,9 @@ public class menuController : MonoBehaviour
         }
         public static bool CheckEncryption(string key, string type, string value){
             int randomNumber = PlayerPrefs.GetInt(key+"_used_key");
+            if(randomNumber < 0 || randomNumber >= keys.Length){
+                return false;
+            }
             string plainKey = keys[randomNumber];
             string encryption = Md5(type+"_"+privateKey+"_"+plainKey+"_"+value);
             if(!PlayerPrefs.HasKey(key+"_encryption_check")){

@@ -14,6 +14,7 @@ namespace UnityEngine
         /// <summary>The scenes in build order: each name with the code that builds its objects.</summary>
         public static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         public static bool quit;
+        internal static bool constructing;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> toDestroy = new List<GameObject>();

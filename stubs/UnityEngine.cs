@@ -116,10 +116,14 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => Engine.touches[index];
     }
 
+    /// <summary>As in the engine, the size can't be read while a component is created.</summary>
     public static class Screen
     {
-        public static int width => 480;
-        public static int height => 800;
+        public static int width => Size(480);
+        public static int height => Size(800);
+        static int Size(int size) => Engine.constructing
+            ? throw new InvalidOperationException("Screen can't be read while a component is created; read it in Start")
+            : size;
     }
 
     /// <summary>Kept in memory for the run, across level loads.</summary>
@@ -214,7 +218,9 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var c = new T { gameObject = this };
+            T c;
+            try { Engine.constructing = true; c = new T { gameObject = this }; }
+            finally { Engine.constructing = false; }
             components.Add(c);
             return c;
         }

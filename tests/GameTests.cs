@@ -152,6 +152,19 @@ public class GameTests
         }
         var waves = Waves(3);
         Assert.Equal(70, waves[2].frame - waves[1].frame);
+
+        // A new game speeds up from its own first point, not from the last game's score.
+        Engine.Load(1);
+        Host.Frames(1);
+        Engine.Load(2);
+        Host.Frames(1);
+        for (int score = 1; score <= 10; score++)
+        {
+            Prefs.SetInt("currScore", score);
+            Host.Frames(1);
+        }
+        waves = Waves(3);
+        Assert.Equal(130, waves[2].frame - waves[1].frame);
     }
 
     [Fact]
