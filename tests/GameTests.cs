@@ -144,12 +144,18 @@ public class GameTests
     [Fact]
     public void DispatchSpeedsUpOneFramePerPointDownToSeventy()
     {
-        StartGame();
-        for (int score = 1; score <= 80; score++)
+        // One point a frame, from 1 up to top.
+        static void ScoreUpTo(int top)
         {
-            Prefs.SetInt("currScore", score);
-            Host.Frames(1);
+            for (int score = 1; score <= top; score++)
+            {
+                Prefs.SetInt("currScore", score);
+                Host.Frames(1);
+            }
         }
+
+        StartGame();
+        ScoreUpTo(80);
         var waves = Waves(3);
         Assert.Equal(70, waves[2].frame - waves[1].frame);
 
@@ -158,11 +164,7 @@ public class GameTests
         Host.Frames(1);
         Engine.Load(2);
         Host.Frames(1);
-        for (int score = 1; score <= 10; score++)
-        {
-            Prefs.SetInt("currScore", score);
-            Host.Frames(1);
-        }
+        ScoreUpTo(10);
         waves = Waves(3);
         Assert.Equal(130, waves[2].frame - waves[1].frame);
     }
