@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Rotates this object to angle a each frame. How a changes depends on the loaded scene index and
-/// on the gameover and invert flags.
+/// Rotates this object to angle each frame. How angle changes depends on the loaded scene index
+/// and on the gameover and invert flags.
 /// </summary>
 public class circle_Control : MonoBehaviour
 {
@@ -22,9 +22,9 @@ public class circle_Control : MonoBehaviour
     /// <summary>
     /// Starting angle on z, in degrees.
     /// </summary>
-    float a = 90f;
+    float angle = 90f;
     float speed = 0.8f;
-    bool q = true, w = true;
+    bool restartCounterclockwise = true, restartClockwise = true;
     /// <summary>
     /// Start reads the screen size once, as the engine allows no such call while the component
     /// is created. A later resolution change does not move the split.
@@ -65,20 +65,20 @@ public class circle_Control : MonoBehaviour
 			}
 			if (PlayerPrefs.GetInt("invert") == 0)
 			{
-                // Single-touch steering: the left half of the screen adds to a and the right half
-                // subtracts.
+                // Single-touch steering: the left half of the screen adds to angle and the right
+                // half subtracts.
                 if(Input.touchCount == 1)
                 {
                 if (left.Contains(Input.GetTouch(0).position))
                 {
-                    w = true;
-                        // q is set by turning the other way. The first frame of a turn after a
-                        // direction change restarts speed at 0.5, while continuing the same way
-                        // keeps the built-up speed.
-                        if (q)
+                    restartClockwise = true;
+                        // restartCounterclockwise is set by turning the other way. The first
+                        // frame of a turn after a direction change restarts speed at 0.5, while
+                        // continuing the same way keeps the built-up speed.
+                        if (restartCounterclockwise)
                         {
                             speed = 0.5f;
-                            q = false;
+                            restartCounterclockwise = false;
                         }
                     // Speed grows by 0.15 per frame while under 2.5, so it tops out at 2.6 after
                     // 14 frames (0.5 + 14 × 0.15). The turn rate is in degrees per frame.
@@ -87,56 +87,56 @@ public class circle_Control : MonoBehaviour
                         speed += 0.15f;
                     }
 
-                    a += speed;
+                    angle += speed;
                 }
                   
                 if (right.Contains(Input.GetTouch(0).position))
                 {
-                        q = true;
-                        if (w)
+                        restartCounterclockwise = true;
+                        if (restartClockwise)
                         {
                             speed = .5f;
-                            w = false;
+                            restartClockwise = false;
 
                         }
                     if (speed < 2.5f)
                     {
                         speed += 0.15f;
                     }
-                    a -= speed;
+                    angle -= speed;
                 }
                 }
                 // Keys are read after touch in the same frame, so a touch and a held key both add
-                // to a.
+                // to angle.
                 if (Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.LeftArrow))
                 {
-                    w = true;
-                    if (q)
+                    restartClockwise = true;
+                    if (restartCounterclockwise)
                     {
                         speed = 0.5f;
-                        q = false;
+                        restartCounterclockwise = false;
                     }
                     if (speed < 2.5f)
                     {
                         speed += 0.15f;
                     }
 
-                    a += speed;
+                    angle += speed;
                 }
                 if (Input.GetKey(KeyCode.X) || Input.GetKey(KeyCode.RightArrow))
                 {
-                    q = true;
-                    if (w)
+                    restartCounterclockwise = true;
+                    if (restartClockwise)
                     {
                         speed = .5f;
-                        w = false;
+                        restartClockwise = false;
 
                     }
                     if (speed < 2.5f)
                     {
                         speed += 0.15f;
                     }
-                    a -= speed;
+                    angle -= speed;
                 }
             }
             else
@@ -144,33 +144,33 @@ public class circle_Control : MonoBehaviour
                 // With invert set, X and Right take the turn that Z and Left give otherwise.
                 if (Input.GetKey(KeyCode.X) || Input.GetKey(KeyCode.RightArrow))
                 {
-                    w = true;
-                    if (q)
+                    restartClockwise = true;
+                    if (restartCounterclockwise)
                     {
                         speed = 0.5f;
-                        q = false;
+                        restartCounterclockwise = false;
                     }
                     if (speed < 2.5f)
                     {
                         speed += 0.15f;
                     }
 
-                    a += speed;
+                    angle += speed;
                 }
                 if (Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.LeftArrow))
                 {
-                    q = true;
-                    if (w)
+                    restartCounterclockwise = true;
+                    if (restartClockwise)
                     {
                         speed = .5f;
-                        w = false;
+                        restartClockwise = false;
 
                     }
                     if (speed < 2.5f)
                     {
                         speed+= 0.15f;
                     }
-                    a -= speed;
+                    angle -= speed;
                 }
             }
               
@@ -223,33 +223,33 @@ public class circle_Control : MonoBehaviour
                         {
                             if (left.Contains(Input.GetTouch(0).position))
                             {
-                                w = true;
-                                if (q)
+                                restartClockwise = true;
+                                if (restartCounterclockwise)
                                 {
                                     speed = 0.5f;
-                                    q = false;
+                                    restartCounterclockwise = false;
                                 }
                                 if (speed < 2.5f)
                                 {
                                     speed += 0.15f;
                                 }
-                                a += speed;
+                                angle += speed;
                             }
 
                             if (right.Contains(Input.GetTouch(0).position))
                             {
-                                q = true;
-                                if (w)
+                                restartCounterclockwise = true;
+                                if (restartClockwise)
                                 {
                                     speed = .5f;
-                                    w = false;
+                                    restartClockwise = false;
 
                                 }
                                 if (speed < 2.5f)
                                 {
                                     speed += 0.15f;
                                 }
-                                a -= speed;
+                                angle -= speed;
                             }
                         }
                     }
@@ -257,36 +257,36 @@ public class circle_Control : MonoBehaviour
                 {
                     if (PlayerPrefs.GetInt("gameover") == 0)
                     {
-                        w = true;
-                        if (q)
+                        restartClockwise = true;
+                        if (restartCounterclockwise)
                         {
                             speed = 0.5f;
-                            q = false;
+                            restartCounterclockwise = false;
                         }
                         if (speed < 2.5f)
                         {
                             speed += 0.15f;
                         }
 
-                        a += speed;
+                        angle += speed;
                     }
                 }
                 if (Input.GetKey(KeyCode.X) || Input.GetKey(KeyCode.RightArrow))
                 {
                     if (PlayerPrefs.GetInt("gameover") == 0)
                     {
-                        q = true;
-                        if (w)
+                        restartCounterclockwise = true;
+                        if (restartClockwise)
                         {
                             speed = .5f;
-                            w = false;
+                            restartClockwise = false;
                             
                         }
                         if (speed < 2.5f)
                         {
                             speed += 0.15f;
                         }
-                        a -= speed;
+                        angle -= speed;
                     }
                 }
             }
@@ -296,36 +296,36 @@ public class circle_Control : MonoBehaviour
                 {
                     if (PlayerPrefs.GetInt("gameover") == 0)
                     {
-                        w = true;
-                        if (q)
+                        restartClockwise = true;
+                        if (restartCounterclockwise)
                         {
                             speed = 0.5f;
-                            q = false;
+                            restartCounterclockwise = false;
                         }
                         if (speed < 2.5f)
                         {
                             speed += 0.15f;
                         }
 
-                        a += speed;
+                        angle += speed;
                     }
                 }
                 if (Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.LeftArrow))
                 {
                     if (PlayerPrefs.GetInt("gameover") == 0)
                     {
-                        q = true;
-                        if (w)
+                        restartCounterclockwise = true;
+                        if (restartClockwise)
                         {
                             speed = .5f;
-                            w = false;
+                            restartClockwise = false;
 
                         }
                         if (speed < 2.5f)
                         {
                             speed += 0.15f;
                         }
-                        a -= speed;
+                        angle -= speed;
                     }
                 }
 
@@ -337,17 +337,17 @@ public class circle_Control : MonoBehaviour
             if (PlayerPrefs.GetInt("gameover") == 1)
             {
                 speed = 2f;
-                a += speed;
+                angle += speed;
             }
         }
         else
         {
             // Other scenes spin at 2 degrees per frame with no input.
             speed = 2f;
-            a += speed;
+            angle += speed;
         }
 
-        // a is never wrapped. Euler accepts any angle, so values past 360 only add whole turns.
-        transform.rotation = Quaternion.Euler(0, 0, a);
+        // angle is never wrapped. Euler accepts any angle, so values past 360 only add whole turns.
+        transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 }
