@@ -5,8 +5,8 @@ using UnityEngine.Advertisements;
 
 public class gameController : MonoBehaviour {
 	public GameObject[] clrcir;
-	int x;
-	int x_save = 1;
+	int circleIndex;
+	int lastCircleIndex = 1;
 	public GameObject black_part;
 	public GameObject white_part;
 	public GameObject replay_black;
@@ -32,12 +32,12 @@ public class gameController : MonoBehaviour {
 	public Text xnum1;
 	public Button restrt;
 	int rateofdispatch = 140;
-	int a1=0;
+	int circleCount=0;
 
 	public Texture[] t;
 
 	bool replay=false;
-	bool done=true;
+	bool replayPending=true;
 	bool lastblack=false;
 	float time;
 	float timer=7f;
@@ -270,8 +270,8 @@ public class gameController : MonoBehaviour {
 		
 
 
-		StartCoroutine (GC ());
-		StartCoroutine (GO ());
+		StartCoroutine (DispatchCircles ());
+		StartCoroutine (DispatchOrbs ());
 		PlayerPrefs.SetInt ("gameover", 0);
 	}
 
@@ -386,13 +386,13 @@ public class gameController : MonoBehaviour {
 			//showing replay animation and after that showing the rest objects(restart, repulsion, doublescore, countdown and continue or restart text)
 			if (replay == false) {
 				time += Time.deltaTime;
-				// done makes the replay objects appear only once, 1.2 s after game over. The
-				// buttons follow at 1.4 s, and replay=true stops this block.
-				if (time > 1.2f && done) {
+				// replayPending makes the replay objects appear only once, 1.2 s after game over.
+				// The buttons follow at 1.4 s, and replay=true stops this block.
+				if (time > 1.2f && replayPending) {
 					Instantiate (replay_black);
 					Instantiate (replay_blue);
 					Instantiate (replay_3);
-					done = false;
+					replayPending = false;
 				}
 				if (time > 1.4f) {
 
@@ -421,46 +421,44 @@ public class gameController : MonoBehaviour {
 	}
 
 
-	IEnumerator GC(){
+	IEnumerator DispatchCircles(){
 		while (true) {
-			// Circles come every 70 frames whatever the score; only GO speeds up.
+			// Circles come every 70 frames whatever the score; only DispatchOrbs speeds up.
 			for (int i = 1; i <=70  ; i++) {
 						yield return new WaitForEndOfFrame ();
 			}
 
-			// Int Range excludes 9, so x is 0 to 8 and clrcir needs at least 9 entries.
-			x = Random.Range (0, 9);
+			// Int Range excludes 9, so circleIndex is 0 to 8 and clrcir needs at least 9
+			// entries.
+			circleIndex = Random.Range (0, 9);
 
 
 			// Never repeats the last colour: 0 rerolls to 1 to 8, any other value steps down by
 			// one.
-			if (x_save == x) {
-				if (x == 0) {
-					x = Random.Range (1, 9);
+			if (lastCircleIndex == circleIndex) {
+				if (circleIndex == 0) {
+					circleIndex = Random.Range (1, 9);
 				} else {
-					x--;
+					circleIndex--;
 				}
 			}
 
-			a1 += 1;
+			circleCount += 1;
 			// Each spawn sits 0.00001 lower in z than the one before, so no two circles share a
 			// depth.
-			float distance=-a1*0.00001f;
+			float distance=-circleCount*0.00001f;
 			if (PlayerPrefs.GetInt ("gameover") == 0) {
-				Instantiate (clrcir [x], new Vector3 (0f, 0f, distance), Quaternion.identity);
+				Instantiate (clrcir [circleIndex], new Vector3 (0f, 0f, distance), Quaternion.identity);
 			}
 
-			float angle = (Random.Range(0, 360));
-			Quaternion newrotation = Quaternion.Euler (0.0f, 0.0f, angle);
-
 			// Updated even during game over, when nothing is spawned.
-			x_save = x;
+			lastCircleIndex = circleIndex;
 					
 
 	}
 	}
 
-	IEnumerator GO(){
+	IEnumerator DispatchOrbs(){
 		while (true) {
 						// Read on each pass, so a lower rateofdispatch takes effect from the next
 						// wait.
