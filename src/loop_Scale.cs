@@ -8,7 +8,7 @@ public class loop_Scale : MonoBehaviour {
 	public float max=1.2f;
 	public float min=1f;
 
-	private bool flag = true;
+	private bool growing = true;
 	// Use this for initialization
 	void Start () {
 	
@@ -17,15 +17,15 @@ public class loop_Scale : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(this.transform.localScale.x>=max){
-			flag =false;
+			growing =false;
 		}
-		if(flag){
+		if(growing){
 			this.transform.localScale+=new Vector3(speed, speed,0f);
 		}else{
 			this.transform.localScale-=new Vector3(speed, speed,0f);
 		}
 		if(this.transform.localScale.x<=min){
-			flag = true;
+			growing = true;
 		}
 	}
 }
