@@ -212,7 +212,7 @@ public class gameover : MonoBehaviour
         }
         public static string GetString(string key, string defaultValue){
             string value = PlayerPrefs.GetString(key);
-            if(!CheckEncryption(key,"string",value.ToString())){
+            if(!CheckEncryption(key,"string",value)){
                 return defaultValue;
             }
             return value;

@@ -61,7 +61,7 @@ public class menuController : MonoBehaviour
                 });
         		}
         	// A value that fails the check is reported as 0.
-        	Social.ReportScore((long)EncryptedPlayerPrefs.GetInt("BestScore"), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {
+        	Social.ReportScore(EncryptedPlayerPrefs.GetInt("BestScore"), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {
             });
         	Social.ShowLeaderboardUI();                            
         	});
@@ -231,7 +231,7 @@ public class menuController : MonoBehaviour
         }
         public static string GetString(string key, string defaultValue){
             string value = PlayerPrefs.GetString(key);
-            if(!CheckEncryption(key,"string",value.ToString())){
+            if(!CheckEncryption(key,"string",value)){
                 return defaultValue;
             }
             return value;
